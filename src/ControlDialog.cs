@@ -360,7 +360,7 @@ public class ControlDialog : BaseDialog<ControlDialog> {
     /// Turns modes off before enabling one so only one steering mode stays active.
     /// </summary>
     private void SwitchControlMode(ControlMode controlMode) {
-        _controlModeButton.DisEnableMode();
+        _controlModeLine.DisEnableMode();
         _controlModeButton.DisEnableMode();
         _controlModeEmulation.DisEnableMode();
         _controlModeGravity.DisEnableMode();

@@ -1,0 +1,15 @@
+/// <summary>
+/// One instance of a plain class, made on first use.
+/// </summary>
+public class BaseSinglton<T> where T : new() {
+    private static T _instance;
+
+    public static T Instance {
+        get {
+            if ( _instance == null ) {
+                _instance = new T();
+            }
+            return _instance;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ControlModeLine : BaseControlMode {
+    private Slider _slider;
+
+    public static ControlModeLine BuidBind(GameObject panelGo) {
+        ControlModeLine mode = panelGo.AddComponent<ControlModeLine>();
+        mode._slider = panelGo.transform.Find("ControlModeLine/Slider").GetComponent<Slider>();
+        return mode;
+    }
+
+    private void Update() {
+        Steer((_slider.value - STEER_MID_VALUE) * STEER_AXIS_COFF);
+    }
+}

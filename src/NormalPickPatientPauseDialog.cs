@@ -1,0 +1,2 @@
+public class NormalPickPatientPauseDialog : BaseDialog<NormalPickPatientPauseDialog> {
+}

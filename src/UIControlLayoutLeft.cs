@@ -1,0 +1,5 @@
+public class UIControlLayoutLeft : BaseUIControlLayout {
+    protected override string OtherLayoutName {
+        get { return "ControlLayoutRight"; }
+    }
+}

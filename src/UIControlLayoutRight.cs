@@ -1,0 +1,5 @@
+public class UIControlLayoutRight : BaseUIControlLayout {
+    protected override string OtherLayoutName {
+        get { return "ControlLayoutLeft"; }
+    }
+}
