@@ -1,7 +1,6 @@
 // Stands in for the Unity engine's legacy Animation: a clip is a blank placeholder 1 s long that
 // animates nothing and only keeps time and fires its events.
 using System.Collections.Generic;
-using System.Linq;
 
 namespace UnityEngine {
 
@@ -18,6 +17,7 @@ namespace UnityEngine {
 
         public void AddEvent(AnimationEvent animationEvent) {
             _events.Add(animationEvent);
+            _events.Sort((a, b) => a.time.CompareTo(b.time));
         }
     }
 
@@ -59,7 +59,7 @@ namespace UnityEngine {
             }
             float from = _time;
             _time += deltaTime;
-            foreach ( AnimationEvent animationEvent in clip._events.OrderBy(item => item.time).ToArray() ) {
+            foreach ( AnimationEvent animationEvent in clip._events.ToArray() ) {
                 if ( _playingClip == clip && animationEvent.time > from && animationEvent.time <= _time ) {
                     gameObject.SendMessage(animationEvent.functionName, animationEvent.intParameter);
                 }
