@@ -348,6 +348,7 @@ public class ControlDialog : BaseDialog<ControlDialog> {
                 _anim.Play(ANIM_NAME_GEAR_Out);
             }
             _gearSelect.DisEnableSelectGear();
+            BaseSinglton<VehicleManager>.Instance.CurVehicleData.VehicleLight.CloseBrakeLight();
             _brakeUpEventDontInvoke = true;
         }
     }

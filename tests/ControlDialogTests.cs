@@ -165,13 +165,14 @@ public class ControlDialogTests {
         Assert.Equal(1, Alpha(gearInfo.Find("GearD")), 3);
         Assert.Equal(0, Alpha(gearInfo.Find("GearP")), 3);
 
-        // After TryStopBrake the next release keeps the gear.
+        // After TryStopBrake the next release keeps the gear and leaves the brake light off.
         brake.OnPointerDown(POINTER);
         EngineLoop.Step(0.1f);
         Assert.True(brakeLight.activeSelf);
         gearSelect.Find("GearR").GetComponent<PointerHandleEvent>().OnPointerEnter(POINTER);
         dialog.TryStopBrake();
         brake.OnPointerUp(POINTER);
+        Assert.False(brakeLight.activeSelf);
         Assert.Equal(TransmissionGearSelector.D, Vehicle.CarPhoneInput.TransmissionGearSelector);
         Assert.Equal(1, gearChanges);
     }
