@@ -14,7 +14,7 @@ namespace CitySimulation {
     public class CarPhoneInput : MonoBehaviour {
         private VehicleController _vehicleController;
 
-        public bool IsBakeOn { get; private set; }
+        public bool IsBrakeOn { get; private set; }
         public TransmissionGearSelector TransmissionGearSelector { get; private set; }
 
         public float VehicleSpeed {
@@ -33,13 +33,13 @@ namespace CitySimulation {
             _vehicleController = GetComponent<VehicleController>();
         }
 
-        public void OpenBake() {
-            IsBakeOn = true;
+        public void OpenBrake() {
+            IsBrakeOn = true;
             _vehicleController.brakeInput = 1;
         }
 
-        public void CloseBake() {
-            IsBakeOn = false;
+        public void CloseBrake() {
+            IsBrakeOn = false;
             _vehicleController.brakeInput = 0;
         }
 

@@ -41,7 +41,7 @@ public class ControlDialog : BaseDialog<ControlDialog> {
     private const string ANIM_NAME_HAVE_BELT_IN = "UI_Control_In";
     private const string ANIM_NAME_DRIVING = "UI_Control_Driving";
 
-    private PointerHandleEvent _btnBakeUpDownEvent;
+    private PointerHandleEvent _btnBrakeUpDownEvent;
     private PointerHandleEvent _btnThrottleUpDownEvent;
 
     private CarPhoneInput _carPhoneInput;
@@ -72,7 +72,7 @@ public class ControlDialog : BaseDialog<ControlDialog> {
 
     public override void Init() {
         base.Init();
-        _btnBakeUpDownEvent = PanelTran.Find("ControlLayoutRight/BtnBrakePoint/BtnBrake").
+        _btnBrakeUpDownEvent = PanelTran.Find("ControlLayoutRight/BtnBrakePoint/BtnBrake").
             GetComponent<PointerHandleEvent>();
         _btnThrottleUpDownEvent = PanelTran.Find("BtnGas").GetComponent<PointerHandleEvent>();
         _gearInfo = new GearInfo(PanelTran.Find("ControlLayoutRight/GearInfoPoint/GearInfo"));
@@ -106,8 +106,8 @@ public class ControlDialog : BaseDialog<ControlDialog> {
 
 
         _btnSafety.onClick.AddListener(() => { OnBtnClick(_btnSafety); });
-        _btnBakeUpDownEvent.OnDown += OnBtnBakeDown;
-        _btnBakeUpDownEvent.OnUp += OnBtnBakeUp;
+        _btnBrakeUpDownEvent.OnDown += OnBtnBrakeDown;
+        _btnBrakeUpDownEvent.OnUp += OnBtnBrakeUp;
         _btnThrottleUpDownEvent.OnDown += OnBtnThrottleDown;
         _btnThrottleUpDownEvent.OnUp += OnBtnThrottleUp;
         _btnPause.onClick.AddListener(() => { OnBtnClick(_btnPause); });
@@ -217,7 +217,7 @@ public class ControlDialog : BaseDialog<ControlDialog> {
         if ( _carPhoneInput != null ) {
             // Opens the gear selector once per brake hold: the IsVisble check stops the gear-in
             // clip from replaying every frame while the car stays slow and braked.
-            if ( Mathf.Abs(_carPhoneInput.VehicleSpeed) <= SPEED_CHANGE_GEAR_CHECK && _carPhoneInput.IsBakeOn &&
+            if ( Mathf.Abs(_carPhoneInput.VehicleSpeed) <= SPEED_CHANGE_GEAR_CHECK && _carPhoneInput.IsBrakeOn &&
                  _gearSelect.IsVisble == false ) {
                 _gearSelect.EnableSelectGear(_carPhoneInput.TransmissionGearSelector);
                 _anim.Play(ANIM_NAME_GEAR_IN);
@@ -245,15 +245,15 @@ public class ControlDialog : BaseDialog<ControlDialog> {
         _carPhoneInput = carPhoneInput;
     }
 
-    private void OnBtnBakeDown(PointerEventData eventData) {
+    private void OnBtnBrakeDown(PointerEventData eventData) {
         if ( _carPhoneInput != null ) {
-            _carPhoneInput.OpenBake();
+            _carPhoneInput.OpenBrake();
         }
 
         BaseSinglton<VehicleManager>.Instance.CurVehicleData.VehicleLight.OpenBrakeLight();
     }
 
-    private void OnBtnBakeUp(PointerEventData eventData) {
+    private void OnBtnBrakeUp(PointerEventData eventData) {
         // Set by TryStopBrake, which already released the brake, so the next pointer-up only
         // clears the flag and does not apply a gear change.
         if ( _brakeUpEventDontInvoke == true ) {
@@ -262,7 +262,7 @@ public class ControlDialog : BaseDialog<ControlDialog> {
         }
 
         if ( _carPhoneInput != null ) {
-            _carPhoneInput.CloseBake();
+            _carPhoneInput.CloseBrake();
         }
 
         if ( _gearSelect.IsVisble == true ) {
@@ -341,8 +341,8 @@ public class ControlDialog : BaseDialog<ControlDialog> {
     /// does nothing when the brake is not on.
     /// </summary>
     public void TryStopBrake() {
-        if ( _carPhoneInput != null && _carPhoneInput.IsBakeOn ) {
-            _carPhoneInput.CloseBake();
+        if ( _carPhoneInput != null && _carPhoneInput.IsBrakeOn ) {
+            _carPhoneInput.CloseBrake();
 
             if ( _gearSelect.IsVisble == true ) {
                 _anim.Play(ANIM_NAME_GEAR_Out);
