@@ -93,9 +93,9 @@ public class ControlDialog : BaseDialog<ControlDialog> {
         _imgDurable = PanelTran.Find("InfoDurable/UIProgBar/Bar").GetComponent<Image>();
         _filledBarDurableBar = new FilledHorizontalImgBar(_imgDurable, _imgDurable.rectTransform.sizeDelta.x);
 
-        _controlModeLine = ControlModeLine.BuidBind(PanelGo);
+        _controlModeLine = ControlModeLine.BuildBind(PanelGo);
         _controlModeEmulation = ControlModeEmulation.BuildBind(PanelGo);
-        _controlModeButton = ControlModeButton.BuidBind(PanelGo);
+        _controlModeButton = ControlModeButton.BuildBind(PanelGo);
         _controlModeGravity = ControlModeGravity.BuildBind(PanelGo);
         _layoutLeftConfig = PanelTran.Find("ControlLayoutLeft").GetComponent<UIControlLayoutLeft>();
         _layoutRightConfig = PanelTran.Find("ControlLayoutRight").GetComponent<UIControlLayoutRight>();

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class ControlModeButton : BaseControlMode {
-    public static ControlModeButton BuidBind(GameObject panelGo) {
+    public static ControlModeButton BuildBind(GameObject panelGo) {
         ControlModeButton mode = panelGo.AddComponent<ControlModeButton>();
         PointerHandleEvent btnLeft = panelGo.transform.Find("ControlModeButton/BtnLeft").GetComponent<PointerHandleEvent>();
         PointerHandleEvent btnRight = panelGo.transform.Find("ControlModeButton/BtnRight").GetComponent<PointerHandleEvent>();

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 public class ControlModeLine : BaseControlMode {
     private Slider _slider;
 
-    public static ControlModeLine BuidBind(GameObject panelGo) {
+    public static ControlModeLine BuildBind(GameObject panelGo) {
         ControlModeLine mode = panelGo.AddComponent<ControlModeLine>();
         mode._slider = panelGo.transform.Find("ControlModeLine/Slider").GetComponent<Slider>();
         return mode;
