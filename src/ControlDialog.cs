@@ -114,10 +114,10 @@ public class ControlDialog : BaseDialog<ControlDialog> {
         _btnMainMenu.onClick.AddListener(() => { OnBtnClick(_btnMainMenu); });
 
 
-        AnimationEventLoader des = AnimationEventLoader.BuildBind(_anim);
+        AnimationEventLoader eventLoader = AnimationEventLoader.BuildBind(_anim);
         // Hide() runs from the end of the out clip, so HideByAnim keeps the panel visible until
         // the animation finishes.
-        des.AddAnimationEvent(_anim.GetClip(ANIM_NAME_OUT), 1.0f, OnAnimOutEnd);
+        eventLoader.AddAnimationEvent(_anim.GetClip(ANIM_NAME_OUT), 1.0f, OnAnimOutEnd);
 
         _guideLockPauseFunction = false;
     }

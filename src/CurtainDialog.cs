@@ -84,10 +84,10 @@ public class CurtainDialog : BaseDialog<CurtainDialog> {
 
     private void InitAnimEvent() {
         AnimationClip clip = _anim.GetClip(ANIM_NAME_COMPLETE);
-        AnimationEventLoader aniDes = AnimationEventLoader.BuildBind(_anim);
+        AnimationEventLoader eventLoader = AnimationEventLoader.BuildBind(_anim);
         // Event times are fractions of the clip: 0.5 is the midpoint, 1 the end.
-        aniDes.AddAnimationEvent(clip, 0.5f, OnCompleteInterludeMid);
-        aniDes.AddAnimationEvent(clip, 1, OnCompleteInterludeLast);
-        aniDes.AddAnimationEvent(_anim.GetClip(ANIM_NAME_HIDE), 1, OnAnimHideEnd);
+        eventLoader.AddAnimationEvent(clip, 0.5f, OnCompleteInterludeMid);
+        eventLoader.AddAnimationEvent(clip, 1, OnCompleteInterludeLast);
+        eventLoader.AddAnimationEvent(_anim.GetClip(ANIM_NAME_HIDE), 1, OnAnimHideEnd);
     }
 }
