@@ -311,8 +311,7 @@ public class ControlDialog : BaseDialog<ControlDialog> {
             // While a guide locks pause, the button only shows a message and opens no pause
             // dialog.
             if ( _guideLockPauseFunction ) {
-                string str = LanguageManager.Instance.GetValue(1027001);
-                BaseDialog<InformDialog>.Instance.ShowInformOnly(str);
+                BaseDialog<InformDialog>.Instance.ShowInformOnly(LanguageManager.Instance.GetValue(1027001));
                 return;
             }
 
@@ -400,7 +399,7 @@ public class ControlDialog : BaseDialog<ControlDialog> {
 
 
     private string FormatSpeed() {
-        return Mathf.Abs(BaseSinglton<CitySimulation.VehicleManager>.Instance.CurVehicleController.speed * SPEED_TO_SHOW_COFF)
+        return Mathf.Abs(BaseSinglton<VehicleManager>.Instance.CurVehicleController.speed * SPEED_TO_SHOW_COFF)
             .ToString("F0");
     }
 
